@@ -60,6 +60,9 @@ namespace MsgViewer
 		{
 			base.AwakeFromNib();
 			downFlag = false; 
+			nodeTree = new Node("Desktop", "DesktopRoot","",0,1);
+			nodeTree.Parent = null;
+			nodeTree.State = 1;
 			
             try {
                 treeDataSourceObj = new TreeDataSource(nodeTree);
@@ -76,9 +79,6 @@ namespace MsgViewer
 		#region self functions override -
 		 public override void ViewDidLoad ()
         {
-			nodeTree = new Node("Desktop", "DesktopRoot","",0,1);
-			nodeTree.Parent = null;
-			nodeTree.State = 1;
             iTableTreadFlag = 0;
 			stopFlag=0;
 			deleteFlag=0;
