@@ -227,6 +227,7 @@ namespace MsgViewer
 			}
 			}
         }
+		[Export ("AddFiles:")]
 		public void AddFiles(NSObject sender)
 		{
             try {
@@ -513,6 +514,7 @@ namespace MsgViewer
                 return false;
             }
         }
+		[Export ("AddFolder:")]
 		public void AddFolder(NSObject sender)
 		{
             try {
@@ -3098,6 +3100,7 @@ namespace MsgViewer
 				Log.WriteErrorLog( " " + M + " in VC.SED01");
 			}
         }
+        [Export ("RemoveItem:")]
         public void RemoveItem(NSObject sender) {
             try {
                 bool bFlag = false;
