@@ -117,5 +117,55 @@ namespace MsgViewer.Tests
 			Assert.Contains ("Tab1Sub: Team sync\n", windows[7]);
 			Assert.DoesNotContain ("ConName", windows[7]);
 		}
+
+		[Fact]
+		public void Remove_TakesTheTickedFileOutAfterYesAndItCanBeAddedAgain ()
+		{
+			string first = Small ("first.olm"), second = Small ("second.olm");
+
+			string output = Run ("click Add File(s)", first + ";" + second, "wait", "check {" + second + "}", "click Remove", "No", "wait",
+				"click Remove", "Yes", "wait", "click Add File(s)", second, "wait");
+
+			string[] windows = output.Split ("== ViewController ==");
+			Assert.Contains ("[x] " + second + "\n", windows[2]);
+			Assert.Equal ("\n0 [ ] Desktop\n1   [ ] " + first + "\n2     Archive\n[Add File(s)]", Regex.Match (windows[3], "\n0 (.|\n)*?\\[Add File\\(s\\)\\]").Value);
+			Assert.DoesNotContain ("Already Exists", output);
+			Assert.Contains ("3   [ ] " + second + "\n4     Archive\n", windows[4]);
+		}
+
+		[Fact]
+		public void Remove_NothingTicked_AlertsNoSelection ()
+		{
+			string output = Run ("click Add File(s)", Small ("first.olm"), "wait", "click Remove", "", "wait");
+
+			Assert.Contains ("-- No Selection: ", output);
+			Assert.DoesNotContain ("Remove Confirmation", output);
+			Assert.Contains ("first.olm\n2     Archive\n", App.Last (output));
+		}
+
+		[Fact]
+		public void Stop_EndsTheLoadingOfABigArchiveAndTheProgramGoesOn ()
+		{
+			var files = new (string, string)[3000];
+			for (int i = 0; i < files.Length; i++)
+				files[i] = ("Bulk/message_" + i.ToString ("D5") + ".xml", Message ("Bulk " + i, "bulk@example.com|Bulk", "alice@example.com|", "2024-04-01T08:00:00", "x"));
+			string big = Olm ("big.olm", files), second = Small ("second.olm");
+
+			string output = Run ("click Add File(s)", big, "click StopButton", "Yes", "wait", "click Add File(s)", second, "wait");
+
+			string[] windows = output.Split ("== ViewController ==");
+			Assert.Contains ("-- Stop: Are you sure, you want to stop the operation? [Yes/No]", output);
+			Assert.Contains ("StopButton: Stop (disabled)", windows[1]);
+			Assert.Contains ("1   [ ] " + big + "\n[Add File(s)]", windows[1]);
+			Assert.Contains ("1   [ ] " + big + "\n2   [ ] " + second + "\n3     Archive\n", windows[2]);
+		}
+
+		[Fact]
+		public void Exit_ClosingTheWindowShowsTheExitDialogWhoseExitEndsTheProgram ()
+		{
+			string output = Run ("close", "wait", "click Exit", "wait");
+
+			Assert.Equal ("== ExitDlg ==\n[Exit]\n", output);
+		}
 	}
 }
