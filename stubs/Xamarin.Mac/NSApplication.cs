@@ -101,7 +101,7 @@ namespace AppKit
 				Windows.Remove (window);
 				window.ContentViewController?.ViewWillDisappear ();
 				close.State = NSCellStateValue.Off;
-			} else if ((words[0] == "check" || words[0] == "expand") && hasRow && window?.Find<NSOutlineView> () is NSOutlineView outline && row < outline.Rows.Count) {
+			} else if ((words[0] == "check" || words[0] == "expand") && hasRow && window?.Find<NSOutlineView> () is NSOutlineView outline && outline.ItemAtRow (row) != null) {
 				if (words[0] == "expand")
 					outline.ExpandItem (outline.ItemAtRow (row), false);
 				else if (outline.CellView (row) is NSButton box)
@@ -119,6 +119,7 @@ namespace AppKit
 			}
 		}
 
+		// idle: no action posted for half a second, no progress indicator animating, no work waiting for a thread
 		static void WaitIdle ()
 		{
 			var quiet = Stopwatch.StartNew ();
@@ -128,7 +129,7 @@ namespace AppKit
 					continue;
 				}
 				lock (posted) {
-					if (quiet.ElapsedMilliseconds >= 500 && animating.Count == 0)
+					if (quiet.ElapsedMilliseconds >= 500 && animating.Count == 0 && ThreadPool.PendingWorkItemCount == 0)
 						return;
 				}
 				Thread.Sleep (10);

@@ -32,7 +32,7 @@ namespace MsgViewer.Tests
 			Console.SetIn (new Script (lines, output));
 			Console.SetOut (output);
 			try {
-				Task main = Task.Run (() => typeof (ViewController).Assembly.EntryPoint.Invoke (null, new object[] { new string[0] }));
+				Task main = Task.Factory.StartNew (() => typeof (ViewController).Assembly.EntryPoint.Invoke (null, new object[] { new string[0] }), TaskCreationOptions.LongRunning);
 				Assert.True (main.Wait (TimeSpan.FromSeconds (120)), "Main did not end:\n" + output);
 			} finally {
 				Console.SetIn (oldIn);
