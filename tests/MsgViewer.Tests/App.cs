@@ -13,15 +13,21 @@ namespace MsgViewer.Tests
 {
 	// Runs the program's own Main on gestures, one a line, in a fresh temp folder; returns what it printed.
 	// "{Text}" in a line becomes the number of the row last printed with a cell that reads Text.
-	public class App
+	public class App : IDisposable
 	{
 		static readonly string baseTemp = Path.GetTempPath ();
 		public readonly string Dir;
 
 		public App ()
 		{
-			Dir = Directory.CreateTempSubdirectory ("msgviewer-test-").FullName;
+			Dir = Directory.CreateDirectory (Path.Combine (baseTemp, "msgviewer-test-" + Guid.NewGuid ().ToString ("N"))).FullName;
 			Environment.SetEnvironmentVariable ("TMPDIR", Dir);
+		}
+
+		public void Dispose ()
+		{
+			Environment.SetEnvironmentVariable ("TMPDIR", baseTemp);
+			Directory.Delete (Dir, true);
 		}
 
 		public string Run (params string[] lines)
