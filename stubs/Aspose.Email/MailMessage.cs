@@ -102,8 +102,7 @@ namespace Aspose.Email
 
 	public class MsgSaveOptions
 	{
-		public MsgSaveOptions (MailMessageSaveType saveType) { SaveType = saveType; }
-		public MailMessageSaveType SaveType { get; }
+		public MsgSaveOptions (MailMessageSaveType saveType) { }
 		public bool PreserveOriginalDates { get; set; }
 	}
 }

@@ -85,7 +85,6 @@ namespace AppKit
 	public class NSTabViewItem : NSObject
 	{
 		internal NSView Superview;
-		public string Label { get; set; }
 	}
 
 	public class NSTableColumn : NSObject

@@ -96,7 +96,7 @@ namespace AppKit
 			case "box": obj = new NSBox (); break;
 			case "splitView": obj = new NSSplitView (); break;
 			case "tabView": obj = new NSTabView (); break;
-			case "tabViewItem": obj = new NSTabViewItem { Label = (string)element.Attribute ("label") }; break;
+			case "tabViewItem": obj = new NSTabViewItem (); break;
 			}
 			if (obj is NSView view) {
 				view.Hidden = (string)element.Attribute ("hidden") == "YES";
