@@ -200,14 +200,17 @@ namespace AppKit
 		internal readonly List<NSToolbarItem> ToolbarItems = new List<NSToolbarItem> ();
 		internal NSWindowController WindowController;
 
-		public NSViewController ContentViewController { get; internal set; }
+		NSViewController contentViewController;
 
-		public static NSWindow GetWindowWithContentViewController (NSViewController controller)
-		{
-			var window = new NSWindow { ContentViewController = controller };
-			controller.View.Window = window;
-			return window;
+		public NSViewController ContentViewController {
+			get => contentViewController;
+			internal set {
+				contentViewController = value;
+				value.View.Window = this;
+			}
 		}
+
+		public static NSWindow GetWindowWithContentViewController (NSViewController controller) => new NSWindow { ContentViewController = controller };
 
 		public NSButton StandardWindowButton (NSWindowButton button) => closeButton;
 
@@ -241,13 +244,17 @@ namespace AppKit
 	{
 		public NSWindowController (IntPtr handle) { }
 
-		public NSWindowController (NSWindow window)
-		{
-			Window = window;
-			window.WindowController = this;
-		}
+		NSWindow window;
 
-		public NSWindow Window { get; internal set; }
+		public NSWindowController (NSWindow window) { Window = window; }
+
+		public NSWindow Window {
+			get => window;
+			internal set {
+				window = value;
+				value.WindowController = this;
+			}
+		}
 
 		public void ShowWindow (NSObject sender) { Window.MakeKeyAndOrderFront (sender); }
 	}

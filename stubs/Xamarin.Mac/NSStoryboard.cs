@@ -40,10 +40,7 @@ namespace AppKit
 						pair.Value.ActionSelector = (string)connection.Attribute ("selector");
 						pair.Value.ActionTarget = other;
 					} else if (connection.Name == "segue" && (string)connection.Attribute ("relationship") == "window.shadowedContentViewController") {
-						var content = (NSViewController)Instantiate (ById ((string)connection.Attribute ("destination")));
-						NSWindow window = ((NSWindowController)controller).Window;
-						window.ContentViewController = content;
-						content.View.Window = window;
+						((NSWindowController)controller).Window.ContentViewController = (NSViewController)Instantiate (ById ((string)connection.Attribute ("destination")));
 					}
 				}
 			}
@@ -64,10 +61,7 @@ namespace AppKit
 				obj = (NSObject)Activator.CreateInstance (ClassNamed ((string)element.Attribute ("customClass"), element.Name.LocalName), new object[] { IntPtr.Zero });
 				break;
 			case "window":
-				var window = new NSWindow ();
-				((NSWindowController)holder).Window = window;
-				window.WindowController = (NSWindowController)holder;
-				obj = window;
+				obj = ((NSWindowController)holder).Window = new NSWindow ();
 				break;
 			case "toolbarItem":
 				if (element.Attribute ("reference") == null) {
