@@ -42,6 +42,10 @@ namespace AppKit
 				string line = Console.In.ReadLine ();
 				if (line == null)
 					break;
+				int waiting;
+				lock (posted)
+					waiting = posted.Count;
+				while (waiting-- > 0 && RunPosted ()) { }
 				Gesture (line.Trim ());
 			}
 			terminated = true;
