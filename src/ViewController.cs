@@ -185,7 +185,7 @@ namespace MsgViewer
                 BeginInvokeOnMainThread (delegate {
                     RefreshTree();
                 });
-				AddFileThreadCount--;
+				Interlocked.Decrement(ref AddFileThreadCount);
 				if(AddFileThreadFlag == 1){
 					stopFlag = 0;
 					if(AddFileThreadCount == 0 ){
@@ -211,7 +211,7 @@ namespace MsgViewer
 			BeginInvokeOnMainThread (delegate {
                 RefreshTree();
             });
-			AddFileThreadCount--;
+			Interlocked.Decrement(ref AddFileThreadCount);
 			if(AddFileThreadFlag == 1 ){
 			stopFlag = 0;
 			if(AddFileThreadCount == 0 ){
@@ -279,11 +279,11 @@ namespace MsgViewer
 							DisableStopButton();
                             return;
                         }
-                        AddFileThreadCount++;
+                        Interlocked.Increment(ref AddFileThreadCount);
                         Node obj = new Node(str, str, "",2,1);
                         if (obj == null) {
                             Log.WriteErrorLog ("obj is Null in VC.AFT02");
-                            AddFileThreadCount--;
+                            Interlocked.Decrement(ref AddFileThreadCount);
                             return;
                         }
                         obj.State = 1;
@@ -315,8 +315,8 @@ namespace MsgViewer
 			try{
 				string fl = Path.GetFileName(strFilePath);
 				
-				ICSharpCode.SharpZipLib.Zip.ZipFile oZipFile = new ICSharpCode.SharpZipLib.Zip.ZipFile(strFilePath);
-				ICSharpCode.SharpZipLib.Zip.ZipInputStream oFilestream = new ICSharpCode.SharpZipLib.Zip.ZipInputStream(File.OpenRead(strFilePath));
+				using ICSharpCode.SharpZipLib.Zip.ZipFile oZipFile = new ICSharpCode.SharpZipLib.Zip.ZipFile(strFilePath);
+				using ICSharpCode.SharpZipLib.Zip.ZipInputStream oFilestream = new ICSharpCode.SharpZipLib.Zip.ZipInputStream(File.OpenRead(strFilePath));
 				ICSharpCode.SharpZipLib.Zip.ZipEntry theEntry = oFilestream.GetNextEntry();
 				
 				string strTemp = Path.GetTempPath();
@@ -360,11 +360,10 @@ namespace MsgViewer
 						continue;
 					}
 					
-					using (StreamReader reader = new StreamReader(oZipFile.GetInputStream(theEntry))) {
-						using (StreamWriter writer = File.CreateText(strTemp)) {							
-							writer.Write (reader.ReadToEnd());
-							writer.Close();
-						     }
+					using (Stream reader = oZipFile.GetInputStream(theEntry)) {
+						using (FileStream writer = File.Create(strTemp)) {
+							reader.CopyTo(writer);
+						}
 					}
 				theEntry = oFilestream.GetNextEntry();
 				}
@@ -381,7 +380,7 @@ namespace MsgViewer
 			string strTempFolder="";
 			try{
 			string fl = Path.GetFileName(strFilePath);
-			ICSharpCode.SharpZipLib.Zip.ZipInputStream oFilestream = new ICSharpCode.SharpZipLib.Zip.ZipInputStream(File.OpenRead(strFilePath));
+			using ICSharpCode.SharpZipLib.Zip.ZipInputStream oFilestream = new ICSharpCode.SharpZipLib.Zip.ZipInputStream(File.OpenRead(strFilePath));
 			ICSharpCode.SharpZipLib.Zip.ZipEntry theEntry = oFilestream.GetNextEntry();
 			string strTemp = Path.GetTempPath();
 			if(strTemp.Substring(strTemp.Length-1,1) != "/"){strTemp += "/";}
@@ -413,13 +412,8 @@ namespace MsgViewer
 							theEntry = oFilestream.GetNextEntry();
 							continue;
 						}
-						byte[] data = new byte[theEntry.Size];
-						oFilestream.Read(data,0,(int)theEntry.Size);
-						using (StreamReader reader = new StreamReader(new MemoryStream(data))) {
-							using (StreamWriter writer = File.CreateText(strTemp)) {							
-								writer.Write (reader.ReadToEnd());
-								writer.Close();
-						     }
+						using (FileStream writer = File.Create(strTemp)) {
+							oFilestream.CopyTo(writer);
 						}
 						}catch(Exception e){
 							String M = String.Format( "{0} exception caught", e);
@@ -681,10 +675,10 @@ namespace MsgViewer
                             string rootFolder = folder;
                             FileInfo info = new FileInfo(file);
                             if (info.Length > 0) {
-                                Node mobj = nodeTree;
+                                Node mobj = pNode;
                                 int foundLevel = 0;
                                 int found = FindNode(ref mobj, rootFolder, file, ref foundLevel);
-                                Node obj = obj1;
+                                Node obj = found == 1 ? mobj : pNode;
                                 string[] subdirInfo = getSubDirInfo(rootFolder, file);
                                 if (subdirInfo == null) {
                                     continue;
@@ -1099,6 +1093,7 @@ namespace MsgViewer
 						BeginInvokeOnMainThread (delegate {
 							UpdateZeroCountFooterLabel ();
                         });
+						stopFlag = 0;
 						iTableTreadFlag = 0; 
 						BeginInvokeOnMainThread (delegate {
 							HideProgressBar ();
@@ -1705,7 +1700,6 @@ namespace MsgViewer
 								myNotes = myNotes.Replace("\r\n", tobeReplaced);
 								myNotes = myNotes.Replace("\n", tobeReplaced);
 								vcfFileString += "NOTE;CHARSET=WINDOWS-1252;ENCODING=QUOTED-PRINTABLE:";
-								vcfFileString += "NOTE;ENCODING=QUOTED-PRINTABLE:";
 								vcfFileString += myNotes;
 								vcfFileString += "\n";
 							}
@@ -1743,7 +1737,7 @@ namespace MsgViewer
 								
 								string myTempPath = pathTemp;
 								myTempPath += "/";
-								myTempPath += myFirstName;
+								myTempPath += Path.GetFileName(myFirstName);
 								myTempPath += ".vcf";
 	            				if(File.Exists (myTempPath)){
 								File.Delete (myTempPath);
@@ -2438,7 +2432,6 @@ namespace MsgViewer
 													if( tempAddress[tempAddress.Length-1] == '"'){
 														tempAddress = tempAddress.Remove(tempAddress.Length-1,1);
 													}		
-														tempName = "";
 														if (txtSendTo.Length >0){
 														txtSendTo +="; ";
 														}
@@ -2934,7 +2927,7 @@ namespace MsgViewer
 							Log.WriteErrorLog( " " + M + " in VC.RXF34");
 					}
 					try {
-						if(txtAttDoc.Substring(0,1) == "1"){
+						if(txtAttDoc.StartsWith("1")){
 							msg.HtmlBody = txtHtmlBody;
 						}else{
 							msg.Body = txtBody;
@@ -2957,7 +2950,7 @@ namespace MsgViewer
 							msg.Date = offsetTime;
 						}
 					} catch ( Exception e ) {
-							msg.Date = Convert.ToDateTime(txtCreateDt) ;
+							msg.Date = DateTime.TryParse(txtCreateDt, out DateTime createDt) ? createDt : DateTime.MinValue;
 							String M = String.Format( "{0} exception caught", e);
 							Log.WriteErrorLog( " " + M + " in VC.RXF36");
 						}
@@ -2965,7 +2958,7 @@ namespace MsgViewer
 					try {
 							offsetTime1 =TimeZoneInfo.ConvertTimeFromUtc(Convert.ToDateTime(txtRecDate), TimeZoneInfo.Local);
 					} catch ( Exception e ) {
-						offsetTime1 =Convert.ToDateTime(txtRecDate);
+						DateTime.TryParse(txtRecDate, out offsetTime1);
 						String M = String.Format( "{0} exception caught", e);
 						Log.WriteErrorLog( " " + M + " in VC.RXF3601");
 					}
@@ -3008,14 +3001,14 @@ namespace MsgViewer
 								int vCount = attachName.Length;
 								attachName = attachName.Substring(aF+1, vCount-aF-1);
 							}
-							string theFilePath = tempM + "/" + attachName;
+							string theFilePath = tempM + "/" + attachName.Replace("&amp;","&");
 							string vcIFileName = string.Empty;
 							int tIndex = myFilePath[j].LastIndexOf('/');
 							if(tIndex != -1){
 								vcIFileName = myFilePath[j].Substring(tIndex+1);
 								vcIFileName = vcIFileName.Replace("&lt;","<");
 								vcIFileName = vcIFileName.Replace("&gt;",">");
-								vcIFileName = vcIFileName.Replace("amp;","<");
+								vcIFileName = vcIFileName.Replace("&amp;","&");
 							}
 							if(File.Exists(tempM + "/" + vcIFileName)){
 								if(cidFlag){
@@ -3593,7 +3586,6 @@ namespace MsgViewer
 						while (iTableTreadFlag == 1) {
 							tmpi++;
 							Thread.Sleep(50);//wait for 0.05seconds
-							if(tmpi > 8){ break;}//max 0.4 second
 						}
 					} else {
 						return;

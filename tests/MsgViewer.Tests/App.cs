@@ -50,7 +50,8 @@ namespace MsgViewer.Tests
 		// the last window that the output prints
 		public static string Last (string output) => output.Substring (output.LastIndexOf ("== ", StringComparison.Ordinal));
 
-		// writes an .olm: a zip whose folder entries come before their files; a name ending in / is a folder
+		// writes an .olm: a zip whose folder entries come before their files; a name ending in / is a folder;
+		// each character of a text is written as one byte
 		public string Olm (string name, params (string Name, string Text)[] files)
 		{
 			string path = Path.Combine (Dir, name);
@@ -60,7 +61,7 @@ namespace MsgViewer.Tests
 				foreach (string folder in folders.Distinct ().OrderBy (f => f))
 					zip.CreateEntry (folder);
 				foreach (var file in files.Where (f => !f.Name.EndsWith ("/")))
-					using (var writer = new StreamWriter (zip.CreateEntry (file.Name).Open ()))
+					using (var writer = new StreamWriter (zip.CreateEntry (file.Name).Open (), System.Text.Encoding.Latin1))
 						writer.Write (file.Text);
 			}
 			return path;

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -7,19 +8,24 @@ namespace MsgViewer.Tests
 {
 	public class JobTests : App
 	{
-		// an archive with a message folder (the first message with an HTML body and an attachment),
-		// an empty folder, contacts and a calendar
+		// an archive with a message folder (the first message with an HTML body and an attachment, the third with no dates)
+		// and a binary file among its attachments, an empty folder, contacts (a first name with a slash) and a calendar
 		string Mail () => Olm ("mail.olm",
 			("Inbox/message_00000.xml", Message ("Quarterly report", "alice@example.com|Alice Adams", "bob@example.com|Bob;carol@example.com|Carol",
 				"2024-01-15T10:30:00", "", html: "<p>Hello Bob, the report &amp; notes.</p>", cc: "dan@example.com|Dan Dunn", attachment: "notes.txt")),
 			("Inbox/message_00001.xml", Message ("Lunch on Friday?", "erin@example.com|Erin", "alice@example.com|Alice", "2024-01-16T12:00:00", "Shall we meet at noon?")),
+			("Inbox/message_00002.xml", Message ("Undated", "erin@example.com|Erin", "alice@example.com|Alice", "", "No dates here")),
 			("Inbox/com.microsoft.__Attachments/notes.txt", "the notes\n"),
+			("Inbox/com.microsoft.__Attachments/photo.jpg", Photo),
 			("Sent Items/", ""),
 			("Address Book/Contacts.xml", Contacts (
 				new[] { "FirstName=John", "LastName=Smith", "BusinessCompany=Acme", "BusinessTitle=Engineer", "BusinessPhone=555-0101", "HomePhone=555-0102",
 					"CellPhone=555-0103", "BusinessFax=555-0104", "BusinessStreetAddress=1 Main St", "BusinessCity=Springfield", "HomeCity=Shelbyville", "Email=john@acme.example" },
-				new[] { "FirstName=Mary", "LastName=Major", "BusinessCompany=Globex", "Email=mary@globex.example" })),
+				new[] { "FirstName=Mary", "LastName=Major", "BusinessCompany=Globex", "Email=mary@globex.example" },
+				new[] { "FirstName=AC/DC", "LastName=Fan", "Email=fan@example.com" })),
 			("Calendar/Calendar.xml", Appointments (("Team sync", "2024-01-15T10:00:00", "2024-01-15T11:00:00"), ("Dentist", "2024-02-01T09:30:00", "2024-02-01T10:00:00"))));
+
+		static readonly string Photo = new string (Enumerable.Range (0, 100000).Select (i => (char)(i * 7 % 251)).ToArray ());
 
 		string Small (string name) => Olm (name, ("Archive/message_00000.xml", Message ("In " + name, "zoe@example.com|Zoe", "alice@example.com|", "2024-03-01T08:00:00", "Hi")));
 
@@ -45,6 +51,7 @@ namespace MsgViewer.Tests
 			string[] windows = output.Split ("== ViewController ==");
 			Assert.Matches ("1   \\[ \\] " + Regex.Escape (mail) + "\n(\\d+     (Inbox|Sent Items|Address Book|Calendar)\n){4}6   \\[ \\] " + Regex.Escape (second) + "\n7     Archive\n", windows[1]);
 			Assert.Equal (windows[1].Replace ("-- Open file(s) [olm]\n", ""), windows[2]);
+			Assert.Equal (System.Text.Encoding.Latin1.GetBytes (Photo), File.ReadAllBytes (Path.Combine (Dir, "TalsaTix/OLMViewer/mail.olm/Inbox/com.microsoft.__Attachments/photo.jpg")));
 		}
 
 		[Fact]
@@ -63,11 +70,13 @@ namespace MsgViewer.Tests
 		{
 			Small ("folder/x.olm");
 			Small ("folder/sub/y.olm");
-			string folder = Path.Combine (Dir, "folder");
+			Small ("other/sub/z.olm");
+			string folder = Path.Combine (Dir, "folder"), other = Path.Combine (Dir, "other");
 
-			string output = Run ("click Add Folder", folder, "wait", "expand {x.olm}", "wait", "expand {sub}", "wait", "expand {y.olm}", "wait");
+			string output = Run ("click Add Folder", folder, "wait", "expand {x.olm}", "wait", "expand {sub}", "wait", "expand {y.olm}", "wait",
+				"click Add Folder", other, "wait", "expand 8", "wait");
 
-			Assert.Contains ("1   [ ] " + folder + "\n2     [ ] x.olm\n3       Archive\n4     [ ] sub\n5       [ ] y.olm\n6         Archive\n", App.Last (output));
+			Assert.Contains ("1   [ ] " + folder + "\n2     [ ] x.olm\n3       Archive\n4     [ ] sub\n5       [ ] y.olm\n6         Archive\n7   [ ] " + other + "\n8     [ ] sub\n9       [ ] z.olm\n", App.Last (output));
 		}
 
 		[Fact]
@@ -77,12 +86,14 @@ namespace MsgViewer.Tests
 				"click TreeOutlineView {Address Book}", "wait", "click TreeOutlineView {Calendar}", "wait");
 
 			string[] windows = output.Split ("== ViewController ==");
-			Assert.Contains ("FooterLabelText: Items: 2", windows[2]);
-			Assert.Contains (" true | Alice Adams <alice@example.com> | bob@example.com; carol@example.com | Quarterly report | ", windows[2]);
-			Assert.Contains (" false | Erin <erin@example.com> | alice@example.com | Lunch on Friday? | ", windows[2]);
+			Assert.Contains ("FooterLabelText: Items: 3", windows[2]);
+			Assert.Contains (" true | Alice Adams <alice@example.com> | Bob <bob@example.com>; Carol <carol@example.com> | Quarterly report | ", windows[2]);
+			Assert.Contains (" false | Erin <erin@example.com> | Alice <alice@example.com> | Lunch on Friday? | ", windows[2]);
+			Assert.Contains (" false | Erin <erin@example.com> | Alice <alice@example.com> | Undated | ", windows[2]);
 			Assert.Contains ("RPaneTable: Attachment | Contact Name | Email | Subject", windows[3]);
 			Assert.Contains (" false | John Smith | john@acme.example | ", windows[3]);
 			Assert.Contains (" false | Mary Major | mary@globex.example | ", windows[3]);
+			Assert.Contains (" false | AC/DC Fan | fan@example.com | ", windows[3]);
 			Assert.Contains ("RPaneTable: Attachment | Sender | To | Subject", windows[4]);
 			Assert.Matches ("\\| Team sync \\|(.|\n)*\\| Dentist \\||\\| Dentist \\|(.|\n)*\\| Team sync \\|", windows[4]);
 			Assert.Contains ("FooterLabelText: Items: 2", windows[4]);
@@ -97,6 +108,20 @@ namespace MsgViewer.Tests
 		}
 
 		[Fact]
+		public void FolderItems_CancellingALoadThatCountedNoItem_LetsTheNextFolderLoad ()
+		{
+			var files = new (string, string)[3001];
+			for (int i = 0; i < 3000; i++)
+				files[i] = ("Unreadable/message_" + i.ToString ("D5") + ".xml", "");
+			files[3000] = ("Archive/message_00000.xml", Message ("Hello", "zoe@example.com|Zoe", "alice@example.com|", "2024-03-01T08:00:00", "Hi"));
+
+			string output = Run ("click Add File(s)", Olm ("cancel.olm", files), "wait", "click TreeOutlineView {Unreadable}", "click TreeOutlineView {Archive}", "Yes", "wait");
+
+			Assert.Contains ("-- In Progress: Messages are still being loaded for previously selected folder. Do you want to cancel it? [Yes/No]", output);
+			Assert.Contains ("FooterLabelText: Items: 1\n", App.Last (output));
+		}
+
+		[Fact]
 		public void ItemDetails_ShowTheClickedMessageContactAndAppointment ()
 		{
 			string output = Run ("click Add File(s)", Mail (), "wait", "click TreeOutlineView {Inbox}", "wait", "click RPaneTable {Quarterly report}", "wait",
@@ -107,7 +132,7 @@ namespace MsgViewer.Tests
 			string date = TimeZoneInfo.ConvertTimeFromUtc (new DateTime (2024, 1, 15, 10, 30, 0), TimeZoneInfo.Local).ToString ();
 			Assert.Contains ("MailBodyTextView: Hello Bob, the report & notes.\n", windows[3]);
 			Assert.Contains ("Tab1Att: notes.txt; \n", windows[3]);
-			Assert.Contains ("Tab1Cc: Dan Dunn <dan@example.com>\nTab1Date: " + date + "\nTab1From: Alice Adams <alice@example.com>\nTab1Sub: Quarterly report\nTab1To: bob@example.com; carol@example.com\n", windows[3]);
+			Assert.Contains ("Tab1Cc: Dan Dunn <dan@example.com>\nTab1Date: " + date + "\nTab1From: Alice Adams <alice@example.com>\nTab1Sub: Quarterly report\nTab1To: Bob <bob@example.com>; Carol <carol@example.com>\n", windows[3]);
 			foreach (string field in new[] { "ConBAdd2: 1 Main St, Springfield", "ConBFax2: 555-0104", "ConBPh2: 555-0101", "ConCom2: Acme", "ConEmail2: john@acme.example",
 				"ConHAdd2: Shelbyville", "ConHPh2: 555-0102", "ConJobT2: Engineer", "ConMPh2: 555-0103", "ConName2: John Smith" })
 				Assert.Contains (field + "\n", windows[5]);
