@@ -176,7 +176,7 @@ namespace MsgViewer
             Node obj = (Node)arg.Argument;
             string str="";
 			try {
-				str = OlamFolderExtractionWithContents (obj.root);
+				str = OlmFolderExtractionWithContents (obj.root);
 			} catch(Exception e) {
 				String M = String.Format( "{0} exception caught", e);
 				Log.WriteErrorLog( " " + M + " in VC.AFT01");
@@ -309,7 +309,7 @@ namespace MsgViewer
                 FooterLabelText.StringValue = " ";
             }
 		}
-        public string OlamFolderExtraction(string strFilePath)
+        public string OlmFolderExtraction(string strFilePath)
 		{
 			string strTempFolder="";
 			try{
@@ -348,7 +348,7 @@ namespace MsgViewer
 							}
 						}catch(Exception e){
 							String M = String.Format( "{0} exception caught", e);
-							Log.WriteErrorLog( " " + M + " in VC.OlamFolderExtraction1");
+							Log.WriteErrorLog( " " + M + " in VC.OlmFolderExtraction1");
 						}
 						theEntry = oFilestream.GetNextEntry();
 						continue;
@@ -370,12 +370,12 @@ namespace MsgViewer
 				return strTempFolder;
 			}catch(Exception e){
 				String M = String.Format( "{0} exception caught", e);
-				Log.WriteErrorLog( " " + M + " in VC.OlamFolderExtraction2");
+				Log.WriteErrorLog( " " + M + " in VC.OlmFolderExtraction2");
 				return (strTempFolder);
 			}
 		}
 
-        public string OlamFolderExtractionWithContents(string strFilePath)
+        public string OlmFolderExtractionWithContents(string strFilePath)
 		{
 			string strTempFolder="";
 			try{
@@ -417,7 +417,7 @@ namespace MsgViewer
 						}
 						}catch(Exception e){
 							String M = String.Format( "{0} exception caught", e);
-							Log.WriteErrorLog( " " + M + " in VC.OlamFolderExtraction3");
+							Log.WriteErrorLog( " " + M + " in VC.OlmFolderExtraction3");
 						}
 					}
 					
@@ -426,7 +426,7 @@ namespace MsgViewer
 			return (strTempFolder);
 			}catch(Exception e){
 				String M = String.Format( "{0} exception caught", e);
-				Log.WriteErrorLog( " " + M + " in VC.OlamFolderExtraction2");
+				Log.WriteErrorLog( " " + M + " in VC.OlmFolderExtraction2");
 				return (strTempFolder);
 			}
 		}
@@ -762,7 +762,7 @@ namespace MsgViewer
 
 								String tempFilePath = "";
 								try{
-									tempFilePath = OlamFolderExtractionWithContents(file);
+									tempFilePath = OlmFolderExtractionWithContents(file);
 								} catch(Exception ex) {
 									String M = String.Format( "{0} exception caught", ex);
 									Log.WriteErrorLog( " " + M + " in VC.AFT01");
