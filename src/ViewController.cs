@@ -629,8 +629,7 @@ namespace MsgViewer
 		}
 		public string[] getSubDirInfo(string root, string file) {
 		    try {
-                int routstlen = root.Length;
-                return file.Remove(0,routstlen+1).Split('/');
+                return file.Remove(0,root.Length+1).Split('/');
             } catch ( Exception e ) {
                 String M = String.Format( "{0} exception caught", e);
                 Log.WriteErrorLog( " " + M + " in VC.getSubDirInfo func");
@@ -1292,8 +1291,7 @@ namespace MsgViewer
 													if( tempAddress[tempAddress.Length-1] == '"'){
 														tempAddress = tempAddress.Remove(tempAddress.Length-1,1);
 													}
-												string tempStr55 = tempAddress;												
-												EmailAddresses.Add(tempStr55);
+												EmailAddresses.Add(tempAddress);
 												tempStr2_ = tempStr2_.Remove(0,emtypeindex+5);	
 											}										
 										}catch(Exception e){
@@ -1750,7 +1748,7 @@ namespace MsgViewer
 												
 								if(File.Exists (myTempPath)){	
 									string tmpValue = "false";
-								 	Aspose.Email.Mapi.MapiContact contact = Aspose.Email.Mapi.MapiContact.FromVCard((string)myTempPath, System.Text.Encoding.UTF8);											
+								 	Aspose.Email.Mapi.MapiContact contact = Aspose.Email.Mapi.MapiContact.FromVCard(myTempPath, System.Text.Encoding.UTF8);											
 					
 									if (contact.Attachments.Count>0 ){
 									tmpValue = "true";
@@ -2209,10 +2207,10 @@ namespace MsgViewer
 										int min =Convert.ToInt16(tempArray[1]);
 										DateTime mySD = myAppt.StartDate;
 										DateTime myED = myAppt.EndDate;	
-										mySD = mySD.AddHours(Convert.ToInt16(hour));
-										mySD = mySD.AddMinutes(Convert.ToInt16(min));
-										myED = myED.AddHours(Convert.ToInt16(hour));
-										myED = myED.AddMinutes(Convert.ToInt16(min));
+										mySD = mySD.AddHours(hour);
+										mySD = mySD.AddMinutes(min);
+										myED = myED.AddHours(hour);
+										myED = myED.AddMinutes(min);
 										myAppt.StartDate = mySD;
 										myAppt.EndDate = myED;
 										}
@@ -2886,7 +2884,7 @@ namespace MsgViewer
 							string attachName=string.Empty;
 							try {
 									if(attachDocs[j].LastIndexOf('.') != -1){
-						                attachName = attachDocs[j].ToString();
+						                attachName = attachDocs[j];
 									}
 							} catch ( Exception e ) {
 									attachName = string.Empty;
@@ -2978,7 +2976,7 @@ namespace MsgViewer
 							try{
 							try {
 									if(attachDocs[j].LastIndexOf('.') != -1){
-						                attachName = attachDocs[j].ToString();
+						                attachName = attachDocs[j];
 									}
 							} catch ( Exception e ) {
 									attachName = string.Empty;
@@ -2987,19 +2985,18 @@ namespace MsgViewer
 							}
 							if(attachName == string.Empty){
 								attachName = contentLocation[j];
-								if(attachName.LastIndexOf('.') == -1 && attachDocs[j].ToString().LastIndexOf('.') != -1){
-									attachName = attachDocs[j].ToString();
+								if(attachName.LastIndexOf('.') == -1 && attachDocs[j].LastIndexOf('.') != -1){
+									attachName = attachDocs[j];
 								}
 							}
 							}catch(Exception e){
-								attachName = attachDocs[j].ToString();
+								attachName = attachDocs[j];
 								String M = String.Format( "{0} exception caught", e);
 								Log.WriteErrorLog( " " + M + " in VC.RXF39");
 							}
 							int aF = attachName.LastIndexOf("/",StringComparison.CurrentCulture);
 							if(aF != -1){
-								int vCount = attachName.Length;
-								attachName = attachName.Substring(aF+1, vCount-aF-1);
+								attachName = attachName.Substring(aF+1, attachName.Length-aF-1);
 							}
 							string theFilePath = tempM + "/" + attachName.Replace("&amp;","&");
 							string vcIFileName = string.Empty;
@@ -3215,7 +3212,7 @@ namespace MsgViewer
         }
         public void ShowProgressBar(){
 			try{
-            WaitCursor.StartAnimation( (NSObject)this);
+            WaitCursor.StartAnimation( this);
 			}catch(Exception e){
 				String M = String.Format( "{0} exception caught", e);
 				Log.WriteErrorLog( " " + M + " in VC.SPB01");
@@ -3223,7 +3220,7 @@ namespace MsgViewer
         }
         public void HideProgressBar(){
 			try{
-            WaitCursor.StopAnimation( (NSObject)this);
+            WaitCursor.StopAnimation( this);
 			}catch(Exception e){
 				String M = String.Format( "{0} exception caught", e);
 				Log.WriteErrorLog( " " + M + " in VC.HPB01");
@@ -3582,9 +3579,7 @@ namespace MsgViewer
 			alert.AddButton("No");
 					if(alert.RunModal() == 1000){		
 						stopFlag=1;
-						int tmpi=0;
 						while (iTableTreadFlag == 1) {
-							tmpi++;
 							Thread.Sleep(50);//wait for 0.05seconds
 						}
 					} else {
